@@ -1,0 +1,178 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Shapes;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Rendering;
+namespace HyenaStomp
+{
+    public class App : Application
+    {
+        internal double width;
+        internal double height;
+        internal FSharpList<Color> Palette;
+        internal int count;
+        internal FSharpList<Tuple<int, Rectangle>> TaggedRects;
+        internal FSharpList<Rectangle> Rects;
+        internal int SpareCounter;
+        internal Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>> drawing()
+        {
+            var z = new Canvas();
+            var y = new Canvas();
+            var x = new Canvas();
+            var w = new Canvas();
+            var v = new Canvas();
+
+            Canvas obj = z;
+            obj.Width = width / 2.0;
+            obj.Height = height;
+            z = obj;
+
+            Canvas obj2 = x;
+            obj2.Width = width / 2.0;
+            obj2.Height = height;
+            x = obj2;
+
+            Canvas obj3 = y;
+            obj3.Width = width;
+            obj3.Height = height / 2.0;
+            y = obj3;
+
+            Canvas obj4 = w;
+            obj4.Width = width;
+            obj4.Height = height;
+            w = obj4;
+
+            Canvas obj5 = v;
+            obj5.Width = width;
+            obj5.Height = height / 2.0;
+            v = obj5;
+
+            // This is zero or infinite when count is 0. The loop below always builds 15 stripes
+            // per panel, whatever count is.
+            double itemwidth = this.width / (double) this.count;
+
+            // This divides width, not height, so vertical and horizontal stripes share one
+            // thickness. For example, width 300 and count 10 give 30 for both.
+            double itemheight = this.width / (double) this.count;
+
+            for (int idx = 0; idx <= 14; idx++)
+            {
+                Rectangle rectangle;
+                Rectangle obj6 = new Rectangle();
+                // Making the stripe one unit narrower than its slot leaves a one-unit gap between
+                // neighbours.
+                obj6.Width = itemwidth - 1.0;
+                obj6.Height = height;
+                rectangle = obj6;
+                // Stripes are centred on idx * itemwidth, so the first stripe straddles x = 0.
+                Canvas.SetLeft(rectangle, 0.5 + (double) idx * itemwidth - itemwidth / 2.0);
+
+                // Stripes in the same panel take palette slots four apart, and the four panels use
+                // offsets 1 to 4. With 16 colours, idx 3 gives slots 13, 14, 15 and 16 % 16 = 0.
+                // If Palette is empty, the modulo throws.
+                int i = (1 + idx * 4) % this.Palette.Length;
+                rectangle.Fill = new SolidColorBrush(Palette[i]);
+
+                // The stored index is the starting slot. The colour cycle adds its running counter
+                // to this index, so every stripe keeps its own phase.
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(i, rectangle), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(rectangle, this.Rects);
+
+                x.Children.Add(rectangle);
+
+                Rectangle rectangle2;
+                Rectangle obj7 = new Rectangle();
+                obj7.Width = width;
+                obj7.Height = itemheight - 1.0;
+                rectangle2 = obj7;
+                // This stacks stripes upward from the vertical middle. With height 300 and
+                // itemheight 30, idx 0 has its top at 15 + 150 - 30 = 135.
+                Canvas.SetTop(rectangle2, itemheight / 2.0 + height / 2.0 - (double) (1 + idx) * itemheight);
+
+                int j = (2 + idx * 4) % this.Palette.Length;
+                rectangle2.Fill = new SolidColorBrush(Palette[j]);
+
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(j, rectangle2), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(rectangle2, this.Rects);
+
+                y.Children.Add(rectangle2);
+
+                Rectangle rectangle2_c;
+                Rectangle obj8 = new Rectangle();
+                obj8.Width = itemwidth - 1.0;
+                obj8.Height = height;
+                rectangle2_c = obj8;
+                // This fills leftward from the horizontal middle, mirroring the stripes of x.
+                Canvas.SetLeft(rectangle2_c, width / 2.0 - (double) (1 + idx) * itemwidth);
+
+                int k = (3 + idx * 4) % this.Palette.Length;
+                rectangle2_c.Fill = new SolidColorBrush(Palette[k]);
+
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(k, rectangle2_c), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(rectangle2_c, this.Rects);
+
+                z.Children.Add(rectangle2_c);
+
+                Rectangle rectangle2_c2;
+                Rectangle obj9 = new Rectangle();
+                obj9.Width = width;
+                obj9.Height = itemheight - 1.0;
+                rectangle2_c2 = obj9;
+                Canvas.SetTop(rectangle2_c2, 0.5 + (double) idx * itemheight);
+
+                int l = (4 + idx * 4) % this.Palette.Length;
+                rectangle2_c2.Fill = new SolidColorBrush(Palette[l]);
+
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(l, rectangle2_c2), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(rectangle2_c2, this.Rects);
+
+                v.Children.Add(rectangle2_c2);
+            }
+
+            // The triangle runs from the top-left corner to the centre to the bottom-left corner,
+            // so only the left wedge of z shows.
+            z.Clip = ShapeHelpers.CreateClipPath(-0.5, (double) (0.0), width / 2.0 - 0.5, (double) (height / 2.0), -0.5, (double) height - 1.0);
+            Canvas.SetLeft(z, (double) 0);
+
+            w.Children.Add(z);
+
+            // clipped canvas
+            x.Clip = ShapeHelpers.CreateClipPath((double) width / 2.0 + 0.5, (double) 0, (double) 0.5, (double) (height / 2.0), (double) width / 2.0 + 0.5, (double) height - 1.0);
+            // The half-stripe shift lines x up with z at the centre seam.
+            Canvas.SetLeft(x, (double) width / 2.0 - itemwidth / 2.0);
+            Canvas.SetTop(x, -itemheight / 2.0);
+
+            w.Children.Add(x);
+
+            // The triangle runs from the top-left to the top-right to the centre, giving the top
+            // wedge.
+            y.Clip = ShapeHelpers.CreateClipPath((double) (0.0), -0.5, (double) width - 1, -0.5, (double) width / 2.0, (double) height / 2.0 - 0.5);
+            Canvas.SetTop(y, -itemheight / 2.0);
+            Canvas.SetLeft(y, -itemwidth / 2.0);
+
+            w.Children.Add(y);
+
+            // v is moved down by half the height, so its clip uses coordinates local to v. This
+            // triangle gives the bottom wedge.
+            v.Clip = ShapeHelpers.CreateClipPath((double) (0.0), (double) height / 2.0 + 0.5, (double) width / 2.0, (double) 0.5, (double) width, (double) height / 2.0 + 0.5);
+            Canvas.SetTop(v, (double) height / 2.0);
+
+            w.Children.Add(v);
+
+            // This shifts the whole composite by half a stripe, matching the offsets of the inner
+            // canvases.
+            Canvas.SetTop(w, -itemheight / 2.0);
+            Canvas.SetLeft(w, -itemwidth / 2.0);
+
+            // Only the workflow is built here. Nothing runs until the caller invokes it and starts
+            // the async.
+            return new Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>>(w, new ShapeHelpers.AnimationWorkflow(this));
+        }
+    }
+}
