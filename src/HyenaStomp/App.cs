@@ -1,11 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Core.CompilerServices;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Rendering;
@@ -20,6 +19,29 @@ namespace HyenaStomp
         internal FSharpList<Tuple<int, Rectangle>> TaggedRects;
         internal FSharpList<Rectangle> Rects;
         internal int SpareCounter;
+        public App()
+        {
+            FSharpRef<App> self = new FSharpRef<App>(null);
+            self.contents = this;
+            this.width = 300.0;
+            this.height = 300.0;
+            this.Palette = ListModule.Map(new ShapeHelpers.ColorFromRgb(), ListModule.OfArray(new Tuple<int, int, int>[]
+            {
+                new Tuple<int, int, int>(255, 0, 0), new Tuple<int, int, int>(255, 96, 0),
+                new Tuple<int, int, int>(255, 160, 0), new Tuple<int, int, int>(255, 224, 0),
+                new Tuple<int, int, int>(192, 255, 0), new Tuple<int, int, int>(96, 255, 0),
+                new Tuple<int, int, int>(0, 255, 64), new Tuple<int, int, int>(0, 255, 160),
+                new Tuple<int, int, int>(0, 255, 255), new Tuple<int, int, int>(0, 160, 255),
+                new Tuple<int, int, int>(0, 64, 255), new Tuple<int, int, int>(64, 0, 255),
+                new Tuple<int, int, int>(160, 0, 255), new Tuple<int, int, int>(255, 0, 255),
+                new Tuple<int, int, int>(255, 0, 160), new Tuple<int, int, int>(255, 0, 64)
+            }));
+            this.count = 10;
+            this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Empty;
+            this.Rects = FSharpList<Rectangle>.Empty;
+            this.SpareCounter = 0;
+            RuntimeHelpers.CreateEvent<StartupEventHandler, StartupEventArgs>(new ShapeHelpers.StartupAddHandler(this), new ShapeHelpers.StartupRemoveHandler(this), new ShapeHelpers.StartupHandlerFactory()).AddHandler(new StartupEventHandler(new ShapeHelpers.StartupRenderer(this, self).Invoke));
+        }
         internal Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>> drawing()
         {
             var z = new Canvas();
