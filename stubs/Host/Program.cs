@@ -27,10 +27,11 @@ static void Print(UIElement element, string indent, bool whole)
     var c = (Canvas) element;
     if (whole)
     {
-        var clip = c.Clip == null ? "" : " clip";
+        var clip = "";
         if (c.Clip != null)
             foreach (var figure in c.Clip.Figures)
             {
+                clip += " clip";
                 clip += $" ({figure.StartPoint.X}, {figure.StartPoint.Y})";
                 foreach (var segment in figure.Segments)
                     clip += $" ({segment.Point.X}, {segment.Point.Y})";
