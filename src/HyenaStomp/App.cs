@@ -50,30 +50,20 @@ namespace HyenaStomp
             var w = new Canvas();
             var v = new Canvas();
 
-            Canvas obj = z;
-            obj.Width = width / 2.0;
-            obj.Height = height;
-            z = obj;
+            z.Width = width / 2.0;
+            z.Height = height;
 
-            Canvas obj2 = x;
-            obj2.Width = width / 2.0;
-            obj2.Height = height;
-            x = obj2;
+            x.Width = width / 2.0;
+            x.Height = height;
 
-            Canvas obj3 = y;
-            obj3.Width = width;
-            obj3.Height = height / 2.0;
-            y = obj3;
+            y.Width = width;
+            y.Height = height / 2.0;
 
-            Canvas obj4 = w;
-            obj4.Width = width;
-            obj4.Height = height;
-            w = obj4;
+            w.Width = width;
+            w.Height = height;
 
-            Canvas obj5 = v;
-            obj5.Width = width;
-            obj5.Height = height / 2.0;
-            v = obj5;
+            v.Width = width;
+            v.Height = height / 2.0;
 
             // This is zero or infinite when count is 0. The loop below always builds 15 stripes
             // per panel, whatever count is.
@@ -85,13 +75,11 @@ namespace HyenaStomp
 
             for (int idx = 0; idx <= 14; idx++)
             {
-                Rectangle rectangle;
-                Rectangle obj6 = new Rectangle();
+                Rectangle rectangle = new Rectangle();
                 // Making the stripe one unit narrower than its slot leaves a one-unit gap between
                 // neighbours.
-                obj6.Width = itemwidth - 1.0;
-                obj6.Height = height;
-                rectangle = obj6;
+                rectangle.Width = itemwidth - 1.0;
+                rectangle.Height = height;
                 // Stripes are centred on idx * itemwidth, so the first stripe straddles x = 0.
                 Canvas.SetLeft(rectangle, 0.5 + (double) idx * itemwidth - itemwidth / 2.0);
 
@@ -108,11 +96,9 @@ namespace HyenaStomp
 
                 x.Children.Add(rectangle);
 
-                Rectangle rectangle2;
-                Rectangle obj7 = new Rectangle();
-                obj7.Width = width;
-                obj7.Height = itemheight - 1.0;
-                rectangle2 = obj7;
+                Rectangle rectangle2 = new Rectangle();
+                rectangle2.Width = width;
+                rectangle2.Height = itemheight - 1.0;
                 // This stacks stripes upward from the vertical middle. With height 300 and
                 // itemheight 30, idx 0 has its top at 15 + 150 - 30 = 135.
                 Canvas.SetTop(rectangle2, itemheight / 2.0 + height / 2.0 - (double) (1 + idx) * itemheight);
@@ -125,11 +111,9 @@ namespace HyenaStomp
 
                 y.Children.Add(rectangle2);
 
-                Rectangle rectangle2_c;
-                Rectangle obj8 = new Rectangle();
-                obj8.Width = itemwidth - 1.0;
-                obj8.Height = height;
-                rectangle2_c = obj8;
+                Rectangle rectangle2_c = new Rectangle();
+                rectangle2_c.Width = itemwidth - 1.0;
+                rectangle2_c.Height = height;
                 // This fills leftward from the horizontal middle, mirroring the stripes of x.
                 Canvas.SetLeft(rectangle2_c, width / 2.0 - (double) (1 + idx) * itemwidth);
 
@@ -141,11 +125,9 @@ namespace HyenaStomp
 
                 z.Children.Add(rectangle2_c);
 
-                Rectangle rectangle2_c2;
-                Rectangle obj9 = new Rectangle();
-                obj9.Width = width;
-                obj9.Height = itemheight - 1.0;
-                rectangle2_c2 = obj9;
+                Rectangle rectangle2_c2 = new Rectangle();
+                rectangle2_c2.Width = width;
+                rectangle2_c2.Height = itemheight - 1.0;
                 Canvas.SetTop(rectangle2_c2, 0.5 + (double) idx * itemheight);
 
                 int l = (4 + idx * 4) % this.Palette.Length;
