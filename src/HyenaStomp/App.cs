@@ -141,22 +141,22 @@ namespace HyenaStomp
 
             // The triangle runs from the top-left corner to the centre to the bottom-left corner,
             // so only the left wedge of z shows.
-            z.Clip = ShapeHelpers.CreateClipPath(-0.5, (double) (0.0), width / 2.0 - 0.5, (double) (height / 2.0), -0.5, (double) height - 1.0);
-            Canvas.SetLeft(z, (double) 0);
+            z.Clip = ShapeHelpers.CreateClipPath(-0.5, 0.0, width / 2.0 - 0.5, height / 2.0, -0.5, height - 1.0);
+            Canvas.SetLeft(z, 0.0);
 
             w.Children.Add(z);
 
             // clipped canvas
-            x.Clip = ShapeHelpers.CreateClipPath((double) width / 2.0 + 0.5, (double) 0, (double) 0.5, (double) (height / 2.0), (double) width / 2.0 + 0.5, (double) height - 1.0);
+            x.Clip = ShapeHelpers.CreateClipPath(width / 2.0 + 0.5, 0.0, 0.5, height / 2.0, width / 2.0 + 0.5, height - 1.0);
             // The half-stripe shift lines x up with z at the centre seam.
-            Canvas.SetLeft(x, (double) width / 2.0 - itemwidth / 2.0);
+            Canvas.SetLeft(x, width / 2.0 - itemwidth / 2.0);
             Canvas.SetTop(x, -itemheight / 2.0);
 
             w.Children.Add(x);
 
             // The triangle runs from the top-left to the top-right to the centre, giving the top
             // wedge.
-            y.Clip = ShapeHelpers.CreateClipPath((double) (0.0), -0.5, (double) width - 1, -0.5, (double) width / 2.0, (double) height / 2.0 - 0.5);
+            y.Clip = ShapeHelpers.CreateClipPath(0.0, -0.5, width - 1, -0.5, width / 2.0, height / 2.0 - 0.5);
             Canvas.SetTop(y, -itemheight / 2.0);
             Canvas.SetLeft(y, -itemwidth / 2.0);
 
@@ -164,8 +164,8 @@ namespace HyenaStomp
 
             // v is moved down by half the height, so its clip uses coordinates local to v. This
             // triangle gives the bottom wedge.
-            v.Clip = ShapeHelpers.CreateClipPath((double) (0.0), (double) height / 2.0 + 0.5, (double) width / 2.0, (double) 0.5, (double) width, (double) height / 2.0 + 0.5);
-            Canvas.SetTop(v, (double) height / 2.0);
+            v.Clip = ShapeHelpers.CreateClipPath(0.0, height / 2.0 + 0.5, width / 2.0, 0.5, width, height / 2.0 + 0.5);
+            Canvas.SetTop(v, height / 2.0);
 
             w.Children.Add(v);
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -191,7 +190,7 @@ namespace Rendering
             {
                 // Every stripe is recoloured first, and only then does the counter advance. This
                 // ordering makes the first pass redraw the initial colours.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<int, Rectangle>>((IEnumerable<Tuple<int, Rectangle>>)this.@this.TaggedRects, new ColorCycleUpdater(this.@this, ColorIndex)), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CounterIncrement(ColorIndex)));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<int, Rectangle>>(this.@this.TaggedRects, new ColorCycleUpdater(this.@this, ColorIndex)), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CounterIncrement(ColorIndex)));
             }
         }
         internal partial class SleepThenStep : FSharpFunc<Unit, FSharpAsync<Unit>>
