@@ -44,26 +44,26 @@ namespace HyenaStomp
         }
         internal Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>> drawing()
         {
-            var z = new Canvas();
-            var y = new Canvas();
-            var x = new Canvas();
-            var w = new Canvas();
-            var v = new Canvas();
+            var leftPanel = new Canvas();
+            var topPanel = new Canvas();
+            var rightPanel = new Canvas();
+            var scene = new Canvas();
+            var bottomPanel = new Canvas();
 
-            z.Width = width / 2.0;
-            z.Height = height;
+            leftPanel.Width = width / 2.0;
+            leftPanel.Height = height;
 
-            x.Width = width / 2.0;
-            x.Height = height;
+            rightPanel.Width = width / 2.0;
+            rightPanel.Height = height;
 
-            y.Width = width;
-            y.Height = height / 2.0;
+            topPanel.Width = width;
+            topPanel.Height = height / 2.0;
 
-            w.Width = width;
-            w.Height = height;
+            scene.Width = width;
+            scene.Height = height;
 
-            v.Width = width;
-            v.Height = height / 2.0;
+            bottomPanel.Width = width;
+            bottomPanel.Height = height / 2.0;
 
             // This is zero or infinite when count is 0. The loop below always builds 15 stripes
             // per panel, whatever count is.
@@ -75,108 +75,109 @@ namespace HyenaStomp
 
             for (int idx = 0; idx <= 14; idx++)
             {
-                Rectangle rectangle = new Rectangle();
+                Rectangle rightStripe = new Rectangle();
                 // Making the stripe one unit narrower than its slot leaves a one-unit gap between
                 // neighbours.
-                rectangle.Width = itemwidth - 1.0;
-                rectangle.Height = height;
+                rightStripe.Width = itemwidth - 1.0;
+                rightStripe.Height = height;
                 // Stripes are centred on idx * itemwidth, so the first stripe straddles x = 0.
-                Canvas.SetLeft(rectangle, 0.5 + (double) idx * itemwidth - itemwidth / 2.0);
+                Canvas.SetLeft(rightStripe, 0.5 + (double) idx * itemwidth - itemwidth / 2.0);
 
                 // Stripes in the same panel take palette slots four apart, and the four panels use
                 // offsets 1 to 4. With 16 colours, idx 3 gives slots 13, 14, 15 and 16 % 16 = 0.
                 // If Palette is empty, the modulo throws.
                 int i = (1 + idx * 4) % this.Palette.Length;
-                rectangle.Fill = new SolidColorBrush(Palette[i]);
+                rightStripe.Fill = new SolidColorBrush(Palette[i]);
 
                 // The stored index is the starting slot. The colour cycle adds its running counter
                 // to this index, so every stripe keeps its own phase.
-                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(i, rectangle), this.TaggedRects);
-                this.Rects = FSharpList<Rectangle>.Cons(rectangle, this.Rects);
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(i, rightStripe), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(rightStripe, this.Rects);
 
-                x.Children.Add(rectangle);
+                rightPanel.Children.Add(rightStripe);
 
-                Rectangle rectangle2 = new Rectangle();
-                rectangle2.Width = width;
-                rectangle2.Height = itemheight - 1.0;
+                Rectangle topStripe = new Rectangle();
+                topStripe.Width = width;
+                topStripe.Height = itemheight - 1.0;
                 // This stacks stripes upward from the vertical middle. With height 300 and
                 // itemheight 30, idx 0 has its top at 15 + 150 - 30 = 135.
-                Canvas.SetTop(rectangle2, itemheight / 2.0 + height / 2.0 - (double) (1 + idx) * itemheight);
+                Canvas.SetTop(topStripe, itemheight / 2.0 + height / 2.0 - (double) (1 + idx) * itemheight);
 
                 int j = (2 + idx * 4) % this.Palette.Length;
-                rectangle2.Fill = new SolidColorBrush(Palette[j]);
+                topStripe.Fill = new SolidColorBrush(Palette[j]);
 
-                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(j, rectangle2), this.TaggedRects);
-                this.Rects = FSharpList<Rectangle>.Cons(rectangle2, this.Rects);
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(j, topStripe), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(topStripe, this.Rects);
 
-                y.Children.Add(rectangle2);
+                topPanel.Children.Add(topStripe);
 
-                Rectangle rectangle2_c = new Rectangle();
-                rectangle2_c.Width = itemwidth - 1.0;
-                rectangle2_c.Height = height;
-                // This fills leftward from the horizontal middle, mirroring the stripes of x.
-                Canvas.SetLeft(rectangle2_c, width / 2.0 - (double) (1 + idx) * itemwidth);
+                Rectangle leftStripe = new Rectangle();
+                leftStripe.Width = itemwidth - 1.0;
+                leftStripe.Height = height;
+                // This fills leftward from the horizontal middle, mirroring the stripes of
+                // rightPanel.
+                Canvas.SetLeft(leftStripe, width / 2.0 - (double) (1 + idx) * itemwidth);
 
                 int k = (3 + idx * 4) % this.Palette.Length;
-                rectangle2_c.Fill = new SolidColorBrush(Palette[k]);
+                leftStripe.Fill = new SolidColorBrush(Palette[k]);
 
-                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(k, rectangle2_c), this.TaggedRects);
-                this.Rects = FSharpList<Rectangle>.Cons(rectangle2_c, this.Rects);
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(k, leftStripe), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(leftStripe, this.Rects);
 
-                z.Children.Add(rectangle2_c);
+                leftPanel.Children.Add(leftStripe);
 
-                Rectangle rectangle2_c2 = new Rectangle();
-                rectangle2_c2.Width = width;
-                rectangle2_c2.Height = itemheight - 1.0;
-                Canvas.SetTop(rectangle2_c2, 0.5 + (double) idx * itemheight);
+                Rectangle bottomStripe = new Rectangle();
+                bottomStripe.Width = width;
+                bottomStripe.Height = itemheight - 1.0;
+                Canvas.SetTop(bottomStripe, 0.5 + (double) idx * itemheight);
 
                 int l = (4 + idx * 4) % this.Palette.Length;
-                rectangle2_c2.Fill = new SolidColorBrush(Palette[l]);
+                bottomStripe.Fill = new SolidColorBrush(Palette[l]);
 
-                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(l, rectangle2_c2), this.TaggedRects);
-                this.Rects = FSharpList<Rectangle>.Cons(rectangle2_c2, this.Rects);
+                this.TaggedRects = FSharpList<Tuple<int, Rectangle>>.Cons(new Tuple<int, Rectangle>(l, bottomStripe), this.TaggedRects);
+                this.Rects = FSharpList<Rectangle>.Cons(bottomStripe, this.Rects);
 
-                v.Children.Add(rectangle2_c2);
+                bottomPanel.Children.Add(bottomStripe);
             }
 
             // The triangle runs from the top-left corner to the centre to the bottom-left corner,
-            // so only the left wedge of z shows.
-            z.Clip = ShapeHelpers.CreateClipPath(-0.5, 0.0, width / 2.0 - 0.5, height / 2.0, -0.5, height - 1.0);
-            Canvas.SetLeft(z, 0.0);
+            // so only the left wedge of leftPanel shows.
+            leftPanel.Clip = ShapeHelpers.CreateClipPath(-0.5, 0.0, width / 2.0 - 0.5, height / 2.0, -0.5, height - 1.0);
+            Canvas.SetLeft(leftPanel, 0.0);
 
-            w.Children.Add(z);
+            scene.Children.Add(leftPanel);
 
             // clipped canvas
-            x.Clip = ShapeHelpers.CreateClipPath(width / 2.0 + 0.5, 0.0, 0.5, height / 2.0, width / 2.0 + 0.5, height - 1.0);
-            // The half-stripe shift lines x up with z at the centre seam.
-            Canvas.SetLeft(x, width / 2.0 - itemwidth / 2.0);
-            Canvas.SetTop(x, -itemheight / 2.0);
+            rightPanel.Clip = ShapeHelpers.CreateClipPath(width / 2.0 + 0.5, 0.0, 0.5, height / 2.0, width / 2.0 + 0.5, height - 1.0);
+            // The half-stripe shift lines rightPanel up with leftPanel at the centre seam.
+            Canvas.SetLeft(rightPanel, width / 2.0 - itemwidth / 2.0);
+            Canvas.SetTop(rightPanel, -itemheight / 2.0);
 
-            w.Children.Add(x);
+            scene.Children.Add(rightPanel);
 
             // The triangle runs from the top-left to the top-right to the centre, giving the top
             // wedge.
-            y.Clip = ShapeHelpers.CreateClipPath(0.0, -0.5, width - 1, -0.5, width / 2.0, height / 2.0 - 0.5);
-            Canvas.SetTop(y, -itemheight / 2.0);
-            Canvas.SetLeft(y, -itemwidth / 2.0);
+            topPanel.Clip = ShapeHelpers.CreateClipPath(0.0, -0.5, width - 1, -0.5, width / 2.0, height / 2.0 - 0.5);
+            Canvas.SetTop(topPanel, -itemheight / 2.0);
+            Canvas.SetLeft(topPanel, -itemwidth / 2.0);
 
-            w.Children.Add(y);
+            scene.Children.Add(topPanel);
 
-            // v is moved down by half the height, so its clip uses coordinates local to v. This
-            // triangle gives the bottom wedge.
-            v.Clip = ShapeHelpers.CreateClipPath(0.0, height / 2.0 + 0.5, width / 2.0, 0.5, width, height / 2.0 + 0.5);
-            Canvas.SetTop(v, height / 2.0);
+            // bottomPanel is moved down by half the height, so its clip uses coordinates local to
+            // bottomPanel. This triangle gives the bottom wedge.
+            bottomPanel.Clip = ShapeHelpers.CreateClipPath(0.0, height / 2.0 + 0.5, width / 2.0, 0.5, width, height / 2.0 + 0.5);
+            Canvas.SetTop(bottomPanel, height / 2.0);
 
-            w.Children.Add(v);
+            scene.Children.Add(bottomPanel);
 
             // This shifts the whole composite by half a stripe, matching the offsets of the inner
             // canvases.
-            Canvas.SetTop(w, -itemheight / 2.0);
-            Canvas.SetLeft(w, -itemwidth / 2.0);
+            Canvas.SetTop(scene, -itemheight / 2.0);
+            Canvas.SetLeft(scene, -itemwidth / 2.0);
 
             // Only the workflow is built here. Nothing runs until the caller invokes it and starts
             // the async.
-            return new Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>>(w, new ShapeHelpers.AnimationWorkflow(this));
+            return new Tuple<Canvas, FSharpFunc<Unit, FSharpAsync<Unit>>>(scene, new ShapeHelpers.AnimationWorkflow(this));
         }
     }
 }

@@ -28,7 +28,8 @@ public class AppTests
         var w = Assert.IsType<Canvas>(app.RootVisual);
         var panels = w.Children.Cast<Canvas>().ToArray();
         Assert.Equal(4, panels.Length);
-        // z, x, y and v take palette offsets 3, 1, 2 and 4; stripe idx adds idx * 4.
+        // leftPanel, rightPanel, topPanel and bottomPanel take palette offsets 3, 1, 2 and 4;
+        // stripe idx adds idx * 4.
         int[] offsets = { 3, 1, 2, 4 };
         for (int p = 0; p < 4; p++)
         {
