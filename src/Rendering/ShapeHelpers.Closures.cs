@@ -7,55 +7,55 @@ namespace Rendering
     {
         internal sealed partial class StartupRenderer
         {
-            internal StartupRenderer(App @this, FSharpRef<App> this0)
+            internal StartupRenderer(App app, FSharpRef<App> self)
             {
-                this.@this = @this;
-                this.this0 = this0;
+                this.app = app;
+                this.self = self;
             }
         }
         internal partial class ColorCycleUpdater
         {
-            internal ColorCycleUpdater(App @this, FSharpRef<int> ColorIndex)
+            internal ColorCycleUpdater(App app, FSharpRef<int> colorIndex)
             {
-                this.@this = @this;
-                this.ColorIndex = ColorIndex;
+                this.app = app;
+                this.ColorIndex = colorIndex;
             }
         }
         internal partial class ColorCycleStep
         {
-            internal ColorCycleStep(App @this, FSharpRef<int> ColorIndex)
+            internal ColorCycleStep(App app, FSharpRef<int> colorIndex)
             {
-                this.@this = @this;
-                this.ColorIndex = ColorIndex;
+                this.app = app;
+                this.ColorIndex = colorIndex;
             }
         }
         internal partial class SleepThenStep
         {
-            internal SleepThenStep(App @this, FSharpRef<int> ColorIndex)
+            internal SleepThenStep(App app, FSharpRef<int> colorIndex)
             {
-                this.@this = @this;
-                this.ColorIndex = ColorIndex;
+                this.app = app;
+                this.ColorIndex = colorIndex;
             }
         }
         internal partial class ColorAnimationLoop
         {
-            internal ColorAnimationLoop(App @this)
+            internal ColorAnimationLoop(App app)
             {
-                this.@this = @this;
+                this.app = app;
             }
         }
         internal partial class AnimationStart
         {
-            internal AnimationStart(App @this)
+            internal AnimationStart(App app)
             {
-                this.@this = @this;
+                this.app = app;
             }
         }
         internal partial class AnimationWorkflow
         {
-            internal AnimationWorkflow(App @this)
+            internal AnimationWorkflow(App app)
             {
-                this.@this = @this;
+                this.app = app;
             }
         }
     }

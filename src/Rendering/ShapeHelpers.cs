@@ -114,8 +114,8 @@ namespace Rendering
         }
         internal sealed partial class StartupRenderer
         {
-            public App @this;
-            public FSharpRef<App> this0;
+            public App app;
+            public FSharpRef<App> self;
 
             /// <summary>
             /// drawing() adds to TaggedRects and Rects on every call, so invoking this twice would
@@ -123,14 +123,14 @@ namespace Rendering
             /// </summary>
             internal void Invoke(object sender, StartupEventArgs e)
             {
-                var patternInput = this.@this.drawing();
-                var f = patternInput.Item2;
-                var c = patternInput.Item1;
+                var drawing = this.app.drawing();
+                var animation = drawing.Item2;
+                var scene = drawing.Item1;
 
                 // The canvas must become RootVisual before the animation starts, because
                 // StartImmediate runs the first part synchronously on the calling thread.
-                LanguagePrimitives.IntrinsicFunctions.CheckThis<App>(this0.contents).RootVisual = c;
-                var computation = f.Invoke(null);
+                LanguagePrimitives.IntrinsicFunctions.CheckThis<App>(self.contents).RootVisual = scene;
+                var computation = animation.Invoke(null);
                 // StartImmediate keeps continuations on the UI context, which allows Fill to be
                 // set from within the workflow.
                 FSharpAsync.StartImmediate(computation, null);
@@ -149,18 +149,18 @@ namespace Rendering
         }
         internal partial class ColorCycleUpdater : FSharpFunc<Tuple<int, Rectangle>, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
             public FSharpRef<int> ColorIndex;
 
-            public override FSharpAsync<Unit> Invoke(Tuple<int, Rectangle> _arg3)
+            public override FSharpAsync<Unit> Invoke(Tuple<int, Rectangle> taggedRect)
             {
-                var i1 = _arg3.Item1;
-                var x = _arg3.Item2;
+                var startSlot = taggedRect.Item1;
+                var rectangle = taggedRect.Item2;
 
                 // This adds the running counter to the stored index and wraps it within the
                 // palette, so all stripes advance one colour together.
-                var i2 = (i1 + ColorIndex.contents) % this.@this.Palette.Length;
-                x.Fill = new SolidColorBrush(this.@this.Palette[i2]);
+                var slot = (startSlot + ColorIndex.contents) % this.app.Palette.Length;
+                rectangle.Fill = new SolidColorBrush(this.app.Palette[slot]);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
@@ -168,9 +168,9 @@ namespace Rendering
         {
             public FSharpRef<int> ColorIndex;
 
-            internal CounterIncrement(FSharpRef<int> ColorIndex)
+            internal CounterIncrement(FSharpRef<int> colorIndex)
             {
-                this.ColorIndex = ColorIndex;
+                this.ColorIndex = colorIndex;
             }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -183,60 +183,60 @@ namespace Rendering
         }
         internal partial class ColorCycleStep : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
             public FSharpRef<int> ColorIndex;
 
-            public override FSharpAsync<Unit> Invoke(Unit _arg2)
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // Every stripe is recoloured first, and only then does the counter advance. This
                 // ordering makes the first pass redraw the initial colours.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<int, Rectangle>>(this.@this.TaggedRects, new ColorCycleUpdater(this.@this, ColorIndex)), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CounterIncrement(ColorIndex)));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<int, Rectangle>>(this.app.TaggedRects, new ColorCycleUpdater(this.app, ColorIndex)), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CounterIncrement(ColorIndex)));
             }
         }
         internal partial class SleepThenStep : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
             public FSharpRef<int> ColorIndex;
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // The workflow waits 100 ms before each step, which gives the tenth-of-a-second
                 // cadence.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(FSharpAsync.Sleep(100), new ColorCycleStep(this.@this, ColorIndex));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(FSharpAsync.Sleep(100), new ColorCycleStep(this.app, ColorIndex));
             }
         }
         internal partial class ColorAnimationLoop : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
 
-            public override FSharpAsync<Unit> Invoke(Unit _arg1)
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // Each loop owns a fresh counter that starts at 0. The counter is shared by
                 // reference with every step.
-                var i = new FSharpRef<int>(0);
+                var colorIndex = new FSharpRef<int>(0);
                 // The condition is always true, so the loop never ends on its own.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.While(new AlwaysContinue(), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SleepThenStep(this.@this, i)));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.While(new AlwaysContinue(), ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SleepThenStep(this.app, colorIndex)));
             }
         }
         internal partial class AnimationStart : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // The workflow waits one second before the first colour step.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(FSharpAsync.Sleep(1000), new ColorAnimationLoop(this.@this));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(FSharpAsync.Sleep(1000), new ColorAnimationLoop(this.app));
             }
         }
         internal partial class AnimationWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public App @this;
+            public App app;
 
-            public override FSharpAsync<Unit> Invoke(Unit unitVar0)
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // Delay defers the whole workflow until it is started, so each start gets its own
                 // counter.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AnimationStart(this.@this));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AnimationStart(this.app));
             }
         }
     }
