@@ -16,7 +16,8 @@ public class AppTests
 
     // The offset n by which every stripe's colour has moved from its slot, or -1 if they disagree.
     static int CommonStep(App app) =>
-        app.TaggedRects.Select(t => Enumerable.Range(0, 16).First(n => app.Palette[(t.Item1 + n) % 16].Equals(Fill(t.Item2))))
+        app.TaggedRects.Select(t => Enumerable.Range(0, app.Palette.Length)
+                .First(n => app.Palette[(t.Item1 + n) % app.Palette.Length].Equals(Fill(t.Item2))))
             .Distinct().ToArray() is [var n] ? n : -1;
 
     [Fact]
@@ -25,8 +26,8 @@ public class AppTests
         var app = new App();
         app.RaiseStartup();
 
-        var w = Assert.IsType<Canvas>(app.RootVisual);
-        var panels = w.Children.Cast<Canvas>().ToArray();
+        var scene = Assert.IsType<Canvas>(app.RootVisual);
+        var panels = scene.Children.Cast<Canvas>().ToArray();
         Assert.Equal(4, panels.Length);
         // leftPanel, rightPanel, topPanel and bottomPanel take palette offsets 3, 1, 2 and 4;
         // stripe idx adds idx * 4.
@@ -39,7 +40,7 @@ public class AppTests
             var stripes = panels[p].Children.Cast<Rectangle>().ToArray();
             Assert.Equal(15, stripes.Length);
             for (int idx = 0; idx < 15; idx++)
-                Assert.Equal(app.Palette[(offsets[p] + idx * 4) % 16], Fill(stripes[idx]));
+                Assert.Equal(app.Palette[(offsets[p] + idx * 4) % app.Palette.Length], Fill(stripes[idx]));
         }
         Assert.Equal(60, app.TaggedRects.Length);
     }
